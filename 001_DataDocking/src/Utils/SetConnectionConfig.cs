@@ -25,9 +25,7 @@ namespace DataDocking.Utils
                 // Clears the thread's cached session so GetSession builds one from the new config
                 // rather than reusing the old one.
                 SessionThreadLocal.Clear();
-                // The outer Format gets no arguments, so braces in the password would make it
-                // throw.
-                this.tempConfig.ConnectionString = string.Format(string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3};Port={4};Min Pool Size = 5; Max Pool Size = 30;Charset=utf8;", host, name, user, pass, port), new object[0]);
+                this.tempConfig.ConnectionString = string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3};Port={4};Min Pool Size = 5; Max Pool Size = 30;Charset=utf8;", host, name, user, pass, port);
                 this.tempConfig.DatabaseType = DatabaseType.MySql;
                 Session session = SessionFactory.GetSession(this.tempConfig);
                 // Beginning and rolling back a transaction forces the connection to open without
