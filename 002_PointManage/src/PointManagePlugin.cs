@@ -294,12 +294,13 @@ namespace PointManage
                                         // daily cap.
                                         if (string.IsNullOrEmpty(err))
                                         {
-                                            //转账成功
-                                            session.ChangePoint(PointType.钱包转账, user.cur_point, user, "提现扣除", "");
+                                            //转账成功 (ChangePoint lowers user.cur_point, so the paid amount is kept first)
+                                            double paid = user.cur_point;
+                                            session.ChangePoint(PointType.钱包转账, paid, user, "提现扣除", "");
                                             //保存兑换信息
                                             session.SaveOrUpdate(new fl_plugin_pointmanage_exchange_list()
                                             {
-                                                point = user.cur_point,
+                                                point = paid,
                                                 state = StateType.已审核,
                                                 time = DateTime.Now,
                                                 uid = user.id,
@@ -307,7 +308,7 @@ namespace PointManage
                                                 robot_name = e.RobotInfo.name,
                                                 IsTransmatic = true
                                             });
-                                            e.SendMessage(Config.ExchangeTransmaticTip.Replace("[兑换金额]",user.cur_point.ToString()), true);
+                                            e.SendMessage(Config.ExchangeTransmaticTip.Replace("[兑换金额]",paid.ToString()), true);
                                             return;
                                         }
                                         //自动转账失败，转至人工审核

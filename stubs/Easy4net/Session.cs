@@ -175,7 +175,7 @@ namespace Easy4net.Context
         private string SqlType(Type type)
         {
             if (type == typeof(string)) return "TEXT";
-            if (type == typeof(double)) return sqlite ? "REAL" : "DOUBLE";
+            if (type == typeof(double)) return "DOUBLE";
             if (type == typeof(DateTime)) return "DATETIME";
             if (type == typeof(bool)) return sqlite ? "INTEGER" : "TINYINT(1)";
             return sqlite ? "INTEGER" : "BIGINT";
