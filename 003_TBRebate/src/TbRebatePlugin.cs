@@ -242,7 +242,7 @@ namespace TBRebate
                     fl_member_info member = e.GetMemberinfo(false);
                     //获取推广位信息
                     fl_cps_member fl_cps_member = Api.Framework.CpsClient.Members.FirstOrDefault(f => f.cpstype == CpsType.淘宝
-                    && f.username == (member.buy_point <= Config.Point ? tbInfoTemp.pid_deputy_cps_name : tbInfoTemp.pid_chief_cps_name));
+                    && f.username == (member.buy_point < Config.Point ? tbInfoTemp.pid_deputy_cps_name : tbInfoTemp.pid_chief_cps_name));
                     if (fl_cps_member == null)
                     {
                         this.OnLog("阿里妈妈推广位异常,请检测后重试!");
@@ -268,7 +268,7 @@ namespace TBRebate
                             }
                             if (!isItemId && !string.IsNullOrEmpty(keywords))
                             {
-                                string pid = member.buy_point <= Config.Point ? tbInfoTemp.pid_deputy : tbInfoTemp.pid_chief;
+                                string pid = member.buy_point < Config.Point ? tbInfoTemp.pid_deputy : tbInfoTemp.pid_chief;
                                 string CouponUrl_Conv = api.ComposeTbCms(pid, keywords);
                                 e.SendMessage(Config.PreciseSearchSuccessTip
                                      .Replace("[关键词]", keywords)
@@ -341,7 +341,7 @@ namespace TBRebate
                                 double zk_final_price = double.Parse(dic_item["zk_final_price"].ToString());
                                 string volume = dic_item["volume"].ToString();
                                 //获取佣金和优惠券相关信息
-                                string[] arr = (member.buy_point <= Config.Point ? tbInfoTemp.pid_deputy : tbInfoTemp.pid_chief).Split(new char[] { '_' });
+                                string[] arr = (member.buy_point < Config.Point ? tbInfoTemp.pid_deputy : tbInfoTemp.pid_chief).Split(new char[] { '_' });
                                 var tbk_privilege_response = api.SendTaobao("taobao.tbk.privilege.get", new
                                 {
                                     item_id = itemId

@@ -112,7 +112,7 @@ namespace Api.Framework
         /// <summary>
         /// Short-link stand-in: a short address made from a hash of the url.
         /// </summary>
-        public static string ShortURL(string url) => "https://url.cn/" + Hash(url).Substring(0, 8);
+        public static string ShortURL(string url) => "https://t.robot.invalid/" + Hash(url).Substring(0, 8);
 
         /// <summary>
         /// Writes a PNG with a QR code of the url and returns its path.
