@@ -8,8 +8,8 @@ namespace Api.Framework.Model
 {
     public enum ChatType
     {
-        Private = 1,
-        Group = 2
+        Private,
+        Group
     }
 
     public class fl_member_info : base_model

@@ -46,7 +46,7 @@ namespace Api.Framework.Tools
     }
 
     /// <summary>
-    /// A job run at once on Start, then every period until Stop.
+    /// A job run at once on Start (on the caller's thread), then every period until Stop.
     /// </summary>
     public abstract class TimerTask
     {
@@ -56,7 +56,8 @@ namespace Api.Framework.Tools
 
         public void Start(int periodMilliseconds)
         {
-            timer = new Timer(state => Run(state, false), null, 0, periodMilliseconds);
+            Run(null, false);
+            timer = new Timer(state => Run(state, false), null, periodMilliseconds, periodMilliseconds);
         }
 
         public void Stop()

@@ -65,9 +65,14 @@ namespace UI.Framework.Entitys
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             string text = TextDialog.Edit(GetValue(), value is string[] lines ? string.Join(Environment.NewLine, lines) : value?.ToString());
-            if (text == null) return value;
+            var descriptor = context?.PropertyDescriptor;
+            if (text == null || descriptor == null) return value;
             SetValue(text);
-            return context?.PropertyDescriptor?.GetValue(context.Instance) ?? value;
+            // SetValue writes the object itself; the old value is put back so that the grid sets
+            // the new one and raises its change event.
+            object edited = descriptor.GetValue(context.Instance);
+            descriptor.SetValue(context.Instance, value);
+            return edited;
         }
     }
 

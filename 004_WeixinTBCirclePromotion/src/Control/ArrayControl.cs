@@ -16,9 +16,8 @@ namespace Weixin.TBCirclePromotion.Control
 
         public override void SetValue(object value)
         {
-            // The split is on the literal four-character text \r\n, not on a line break. This is
-            // because of the verbatim string. Empty pieces are dropped.
-            Class1.Config.SendTaskTimes = value.ToString().Split(new string[] { @"\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            // Each line typed in the editor is one window. Empty lines are dropped.
+            Class1.Config.SendTaskTimes = value.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }
