@@ -2,7 +2,6 @@ using Api.Framework;
 using Api.Framework.Tools;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using Weixin.TBCirclePromotion.Entitys;
 using UI.Framework.Forms;
