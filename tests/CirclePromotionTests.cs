@@ -103,5 +103,13 @@ namespace Tests
             Assert.Equal(50, goods[2].normal_price);
             Assert.Equal(5, goods[2].coupon_discount);
         }
+
+        [Fact]
+        public void AccountTypedIntoTheWindowIsSaved()
+        {
+            Start(new Config { Switch = SwitchType.关 });
+            HostFixture.TypeIntoRobotGridAndSave(plugin, "pid", "mm_1_4_5");
+            Assert.Equal("mm_1_4_5", host.Session.Find<fl_plugin_tbcirclepromotion_tbtgw>("select * from fl_plugin_tbcirclepromotion_tbtgw where robot_id = @id", new { host.Robot.id }).Single().pid);
+        }
     }
 }

@@ -8,6 +8,9 @@ using Chat.Framework.WXSdk.Implement;
 using Easy4net.Context;
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
 
 namespace Tests
 {
@@ -51,6 +54,30 @@ namespace Tests
             int start = Output.GetStringBuilder().Length;
             plugin.SDK.RaiseReciveIM(Client, new ReciveIMEvent { Username = user, Message = text, RobotName = Robot.name, RobotInfo = Robot, ChatType = ChatType.Private, Groupid = "" });
             return Output.ToString().Substring(start);
+        }
+
+        /// <summary>
+        /// Opens the plug-in's window as the host does, selects the robot tab, types value into the
+        /// first row's cell of the column bound to property, as a user would, presses 保存 and closes the window.
+        /// </summary>
+        public static void TypeIntoRobotGridAndSave(Plugin plugin, string property, string value)
+        {
+            plugin.ShowForm();
+            var form = Application.OpenForms.Cast<Form>().Last();
+            try
+            {
+                var grid = (DataGridView)form.Controls.Find("dataGridView1", true).Single();
+                ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
+                grid.CurrentCell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == property).Index];
+                Assert.True(grid.BeginEdit(false), "the cell does not start an edit");
+                grid.EditingControl.Text = value;
+                grid.EndEdit();
+                ((Button)form.Controls.Find("buttonSave", true).Single()).PerformClick();
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         public void Dispose()

@@ -131,5 +131,12 @@ namespace Tests
             Assert.Contains("【返利红包】2.5 积分", host.Say(plugin, "u1", "[图片=" + image + "]"));
             Assert.Contains("【返利红包】2.5 积分", host.Say(plugin, "u1", LongTitle));
         }
+
+        [Fact]
+        public void SlotTypedIntoTheWindowIsSaved()
+        {
+            HostFixture.TypeIntoRobotGridAndSave(plugin, "pid_chief", "mm_1_31_32");
+            Assert.Equal("mm_1_31_32", host.Session.Find<fl_plugin_tbrebate_tbtgw>("select * from fl_plugin_tbrebate_tbtgw where robot_id = @id", new { host.Robot.id }).Single().pid_chief);
+        }
     }
 }

@@ -2,6 +2,7 @@ using Api.Framework;
 using Api.Framework.Tools;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using TBRebate.Entitys;
@@ -27,7 +28,7 @@ namespace TBRebate
             try
             {
                 settingControl1.Bind(TbRebatePlugin.Config, 160);
-                dataGridView1.DataSource = ApiClient.GetSession().FindTbInfoTempGroups(true).ToList();
+                dataGridView1.DataSource = new BindingList<tbinfo_temp>(ApiClient.GetSession().FindTbInfoTempGroups(true).ToList());
             }
             catch (Exception ex)
             {
@@ -45,7 +46,7 @@ namespace TBRebate
             try
             {
                 dataGridView1.EndEdit();
-                SaveRobots((List<tbinfo_temp>)dataGridView1.DataSource);
+                SaveRobots((BindingList<tbinfo_temp>)dataGridView1.DataSource);
             }
             catch (Exception ex)
             {

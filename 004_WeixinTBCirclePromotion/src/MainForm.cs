@@ -2,6 +2,7 @@ using Api.Framework;
 using Api.Framework.Tools;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Weixin.TBCirclePromotion.Entitys;
 using UI.Framework.Forms;
@@ -25,7 +26,7 @@ namespace Weixin.TBCirclePromotion
             try
             {
                 settingControl1.Bind(Class1.Config, 160);
-                dataGridView1.DataSource = ApiClient.GetSession().Find<tbinfo_temp>("select r.id as ID, r.name, r.nick, t.pid_cps_name, t.pid, t.pid_name, t.onoff from fl_robot_info r left join fl_plugin_tbcirclepromotion_tbtgw t on t.robot_id = r.id order by r.id");
+                dataGridView1.DataSource = new BindingList<tbinfo_temp>(ApiClient.GetSession().Find<tbinfo_temp>("select r.id as ID, r.name, r.nick, t.pid_cps_name, t.pid, t.pid_name, t.onoff from fl_robot_info r left join fl_plugin_tbcirclepromotion_tbtgw t on t.robot_id = r.id order by r.id"));
             }
             catch (Exception ex)
             {
@@ -43,7 +44,7 @@ namespace Weixin.TBCirclePromotion
             try
             {
                 dataGridView1.EndEdit();
-                SaveRobots((List<tbinfo_temp>)dataGridView1.DataSource);
+                SaveRobots((BindingList<tbinfo_temp>)dataGridView1.DataSource);
             }
             catch (Exception ex)
             {
