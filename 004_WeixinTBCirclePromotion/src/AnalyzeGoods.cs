@@ -21,7 +21,7 @@ namespace Weixin.TBCirclePromotion
         /// </summary>
         public fl_plugin_tbcirclepromotion_goodsinfos FindGoodsInfoToGoodsId(string goodsId, Enums.GoodsSourceType source, string cpsName, string pid)
         {
-            var goods = ApiClient.GetSession().Find<fl_plugin_tbcirclepromotion_goodsinfos>("select * from fl_plugin_tbcirclepromotion_goodsinfos where goods_id = @goodsId", new { goodsId }).FirstOrDefault();
+            var goods = Stored(goodsId);
             var member = CpsClient.Members.FirstOrDefault(f => f.cpstype == CpsType.ALIMAMA && f.username == cpsName);
             string[] arr = (pid ?? string.Empty).Split('_');
             if (goods == null || member == null || arr.Length < 4) return null;
@@ -49,7 +49,7 @@ namespace Weixin.TBCirclePromotion
             foreach (Dictionary<string, object> item in (ArrayList)result["n_tbk_item"])
             {
                 string goodsId = Value(item, "num_iid");
-                if (session.Find<fl_plugin_tbcirclepromotion_goodsinfos>("select * from fl_plugin_tbcirclepromotion_goodsinfos where goods_id = @goodsId", new { goodsId }).Any()) continue;
+                if (Stored(goodsId) != null) continue;
                 var coupon = Regex.Match(Value(item, "coupon_info"), "满\\d+元减(\\d+)元");
                 session.Insert(new fl_plugin_tbcirclepromotion_goodsinfos
                 {
@@ -70,6 +70,11 @@ namespace Weixin.TBCirclePromotion
                     goods_source = Enums.GoodsSourceType.对象
                 });
             }
+        }
+
+        private static fl_plugin_tbcirclepromotion_goodsinfos Stored(string goodsId)
+        {
+            return ApiClient.GetSession().Find<fl_plugin_tbcirclepromotion_goodsinfos>("select * from fl_plugin_tbcirclepromotion_goodsinfos where goods_id = @goodsId", new { goodsId }).FirstOrDefault();
         }
 
         private static string Value(Dictionary<string, object> item, string key)
