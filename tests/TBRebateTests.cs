@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void OrderNoticesGoToTheMemberAndTheInviter()
+        public void OrderNoticesGoToTheMemberTheInviterAndTheLeader()
         {
             var inviter = host.Member("李四", 3);
             var member = host.Member("张三", 0, inviter.id);
@@ -95,6 +95,13 @@ namespace Tests
             string output = host.Output.ToString();
             Assert.Contains("robot -> 张三:\n一一一一订 单 结 算一一一一\n连衣裙\n【订单编号】100000000000000001\n【子订单号】1000000000000000019", output);
             Assert.Contains("robot -> 李四:\n一一一一获 得 提 成一一一一\n【下级昵称】张三\n【付款金额】1.8 积分\n【剩余积分】3 积分", output);
+
+            plugin.SDK.RaiseOrderNotice(host.Client, new OrderNoticeEvent { Member = host.Member("王五", 5), Order = order, OrderNoticeType = OrderNoticeType.团长 });
+            Assert.Contains("robot -> 王五:\n一一一一获 得 提 成一一一一", host.Output.ToString());
+
+            TbRebatePlugin.Config.OrderSettlementTip = "[消费者昵称]的上级:[上级昵称]";
+            plugin.SDK.RaiseOrderNotice(host.Client, new OrderNoticeEvent { Member = inviter, Order = order, OrderNoticeType = OrderNoticeType.当前会员 });
+            Assert.Contains("robot -> 李四:\n李四昵称的上级:\n", host.Output.ToString());
         }
 
         [Fact]

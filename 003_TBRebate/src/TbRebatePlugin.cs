@@ -154,7 +154,7 @@ namespace TBRebate
                             case OrderNoticeType.团长:
                                 noticeWord = string.IsNullOrWhiteSpace(Config.OrderSettlement_LeaderTip) ?
                                     string.Empty : _CommonReplace(Config.OrderSettlement_LeaderTip, model, e.Member, fl_robot_info, itemPoint).Replace("[下级昵称]", e.Member.username);
-                                noticeCname = string.Empty;
+                                noticeCname = e.Member.username;
                                 break;
                         }
                         //发送IM提示给会员
@@ -485,7 +485,7 @@ namespace TBRebate
                     if (str.Contains("[上级昵称]"))
                     {
                         Session session = ApiClient.GetSession();
-                        str = str.Replace("[上级昵称]", session.FindMemberinfo(member.inviter_id).usernick);
+                        str = str.Replace("[上级昵称]", session.FindMemberinfo(member.inviter_id)?.usernick);
                     }
                     str = str.Replace("[消费者昵称]", member.usernick)
                         .Replace("[剩余积分]", member.cur_point.ToString());

@@ -14,6 +14,9 @@ namespace Api.Framework.Events
 {
     public class OrderNoticeEvent : EventArgs
     {
+        /// <summary>
+        /// The order's member; for 团长, the group leader who gets the notice.
+        /// </summary>
         public fl_member_info Member { get; set; }
 
         public object Order { get; set; }
