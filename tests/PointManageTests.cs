@@ -24,7 +24,11 @@ namespace Tests
         public void CheckinRewardsOnceADayAndCountsTheStreak()
         {
             var member = host.Member("u1");
+            Assert.Empty(host.Say(plugin, "u1", "明天再打卡"));
+            plugin.Stop();
+            plugin.Start();
             string reply = host.Say(plugin, "u1", "签到");
+            Assert.DoesNotContain("每日只可以签到一次哦", reply);
             double point = host.Reload(member).cur_point;
             Assert.InRange(point, 0.01, 0.05);
             Assert.Contains("【获得奖励】" + point + " 积分", reply);
@@ -64,6 +68,7 @@ namespace Tests
             host.Session.Insert(new Api.Framework.Model.fl_order_alimama { db_userid = member.id, db_userpoint = 9, db_status = SystemOrderStatus.订单结算 });
             host.Session.Insert(new Api.Framework.Model.fl_order_pinduoduo { db_userid = member.id, db_userpoint = 1, db_status = SystemOrderStatus.订单付款 });
 
+            Assert.Empty(host.Say(plugin, "u1", "我的积分怎么用"));
             string reply = host.Say(plugin, "u1", "余额");
             Assert.Contains("【剩余积分】12.5 积分", reply);
             Assert.Contains("【淘宝待结】2笔/4.00元", reply);
@@ -75,6 +80,7 @@ namespace Tests
         public void WithdrawalNeedsTheMinimumAndABoundAccount()
         {
             var member = host.Member("u1", 0.5);
+            Assert.Empty(host.Say(plugin, "u1", "今天能提现吗"));
             Assert.Contains("您当前有0.5积分,最低1积分才可以提现", host.Say(plugin, "u1", "提现"));
             host.Session.ExcuteSQL("update fl_member_info set cur_point = 10 where id = @id", new { member.id });
             Assert.Contains("请告诉我们您的支付宝收款账号", host.Say(plugin, "u1", "提现"));
@@ -128,6 +134,11 @@ namespace Tests
             Assert.Equal(20, paid.point);
             Assert.Equal(StateType.已审核, paid.state);
             Assert.Equal(2, Requests().Count(r => !r.IsTransmatic));
+
+            PointManagePlugin.Config.Exchange_Transmatic_SumPoint = 30;
+            host.Session.ExcuteSQL("update fl_member_info set cur_point = 20 where id = @id", new { member.id });
+            Assert.Contains("客服会在24小时内处理", host.Say(plugin, "u1", "提现"));
+            Assert.Single(Requests(), r => r.IsTransmatic);
         }
 
         [Fact]

@@ -65,7 +65,10 @@ namespace Tests
         {
             var member = host.Member("u1");
             Order("100000000000000001", 0, SystemOrderStatus.订单付款);
+            plugin.Stop();
+            plugin.Start();
             string reply = host.Say(plugin, "u1", "100000000000000001");
+            Assert.Single(reply.Split(new[] { "robot -> u1:" }, StringSplitOptions.RemoveEmptyEntries));
             Assert.Contains("一一一一绑 定 成 功一一一一\n连衣裙\n【订单编号】100000000000000001", reply);
             Assert.Contains("【返利积分】4.5 积分", reply);
             Assert.Equal(member.id, Stored("100000000000000001").db_userid);

@@ -21,7 +21,7 @@ namespace PointManage
         /// their regex meaning when staff edit it.
         /// </summary>
         [Category("1）、签到设置"), DisplayName("02.签到指令"), Description("签到指令,支持正则表达")]
-        [DefaultValue("^签到|打卡$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
+        [DefaultValue("^(签到|打卡)$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
         public string Checkin_CMD { get; set; }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace PointManage
 
 
         [Category("2）、积分设置"), DisplayName("01.查询指令"), Description("用户查看个人积分信息")]
-        [DefaultValue("^余额|积分|账单|信息|明细|个人信息$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
+        [DefaultValue("^(余额|积分|账单|信息|明细|个人信息)$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
         public string CheckUserPoint_CMD { get; set; }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace PointManage
 
 
         [Category("4）、提现设置"), DisplayName("01.兑换指令"), Description("积分提现指令")]
-        [DefaultValue("^兑换|提现|转账$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
+        [DefaultValue("^(兑换|提现|转账)$"), Editor(typeof(UI.Framework.Entitys.PropertyGridRichText), typeof(System.Drawing.Design.UITypeEditor))]
         public string Exchange_CMD { get; set; }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace PointManage
         public Config()
         {
             Checkin_Switch = SwitchType.开启;
-            Checkin_CMD = "^签到|打卡$";
+            Checkin_CMD = "^(签到|打卡)$";
             Checkin_Reward_Min = 0.01d;
             Checkin_Reward_Max = 0.05d;
             CheckinSuccessTip = "一一一一签 到 成 功一一一一\r\n【获得奖励】[签到奖励] [积分名称]\r\n【连续签到】[连续签到次数] 次\r\n【签到次数】[总共签到次数] 次\r\n【剩余积分】[剩余积分] [积分名称]\r\n【每日语录】[每日语录]";
@@ -195,12 +195,12 @@ namespace PointManage
 
             Alipay_Bind_CMD = @"^绑定\s+(?<账号>.+?)\s+(?<名称>.+?)$";
 
-            CheckUserPoint_CMD = "^余额|积分|账单|信息|明细|个人信息$";
+            CheckUserPoint_CMD = "^(余额|积分|账单|信息|明细|个人信息)$";
             CheckPointSuccessTip = "一一一一查 询 成 功一一一一\r\n【剩余积分】[剩余积分] [积分名称]\r\n【累计获得】[累计积分] [积分名称]\r\n一一一一订 单 相 关一一一一\r\n【多多待结】[拼多多待结算数量]笔/[拼多多待结算金额]元\r\n【淘宝待结】[淘宝待结算数量]笔/[淘宝待结算金额]元\r\n【京东待结】[京东待结算数量]笔/[京东待结算金额]元\r\n【待结汇总】[待结算总数数量]笔/[待结算总数金额]元\r\n一一一一一一一一一一一一一\r\n收货后延迟2-5天,会自动给您结算!";
 
             AlipayBindSuccessTip = "一一一一绑 定 成 功一一一一\r\n【姓名】[支付宝姓名]\r\n【账号】[支付宝账号]\r\n一一一一一一一一一一一一一\r\n请核对信息,如果有误,请重新绑定!";
 
-            Exchange_CMD = "^兑换|提现|转账$";
+            Exchange_CMD = "^(兑换|提现|转账)$";
             Exchange_Num = 1L;
             Exchange_Min_Point = 1.0d;
             Exchange_Max_Point = 100d;

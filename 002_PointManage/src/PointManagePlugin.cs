@@ -111,6 +111,7 @@ namespace PointManage
         {
             try
             {
+                SDK.ReciveIMEvent -= SDK_ReciveIMEvent;
                 if (mainForm != null)
                 {
                     mainForm.CloseForm();
@@ -273,9 +274,9 @@ namespace PointManage
                         {
                             //判断今日已转金额是否达到最大限制
                             double sum_point = double.Parse(session.FindTable("select COALESCE(sum(point),0) as sumpoint from fl_plugin_pointmanage_exchange_list where @end > time and time >= @begin and IsTransmatic = 1", new { end = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"), begin = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") }).Rows[0]["sumpoint"].ToString());
-                            // The day's automatic total is compared before this transfer is added.
+                            // The day's automatic total, with this transfer added, is compared to the cap.
                             // Days run from today 00:00 inclusive to tomorrow 00:00 exclusive.
-                            if(Config.Exchange_Transmatic_SumPoint >= sum_point)
+                            if(Config.Exchange_Transmatic_SumPoint >= sum_point + user.cur_point)
                             {
                                 //查询是否设置支付密码了
                                 var pass = session.FindWeixinpassword(e.RobotInfo.id);
@@ -287,7 +288,7 @@ namespace PointManage
                                     else
                                     {
                                         //发起微信转账
-                                        string err = ipad.SendPay(e.Username, $"兑换积分成功,{user.cur_point}", (int)(user.cur_point * 100), pass.password, 1, (PayType) Enum.ToObject(typeof(PayType), (ushort)Config.Exchange_PayType), pass.GetBank());
+                                        string err = ipad.SendPay(e.Username, $"兑换积分成功,{user.cur_point}", (int)Math.Round(user.cur_point * 100), pass.password, 1, (PayType) Enum.ToObject(typeof(PayType), (ushort)Config.Exchange_PayType), pass.GetBank());
                                         // An empty error string means the transfer went through.
                                         // The full balance is deducted and recorded as already
                                         // approved, with IsTransmatic set so it counts toward the

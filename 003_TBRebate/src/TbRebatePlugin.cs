@@ -91,6 +91,8 @@ namespace TBRebate
             try
             {
                 SessionExt.Clear();
+                base.SDK.ReciveIMEvent -= new EventHandler<ReciveIMEvent>(SDK_ReciveIMEvent);
+                base.SDK.OrderNoticeEvent -= new EventHandler<OrderNoticeEvent>(SDK_OrderNoticeEvent);
 
                 if (mainForm != null)
                 {
