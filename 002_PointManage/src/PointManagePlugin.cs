@@ -213,10 +213,9 @@ namespace PointManage
                 #endregion
 
                 #region 查询积分
-                if (System.Text.RegularExpressions.Regex.IsMatch(e.Message.Trim(), Config.CheckUserPoint_CMD))
+                if (Regex.IsMatch(e.Message.Trim(), Config.CheckUserPoint_CMD))
                 {
-                    var session2 = Api.Framework.ApiClient.GetSession();
-                    var logUser = session2.FindMemberinfo(e);
+                    var logUser = session.FindMemberinfo(e);
                     if(logUser!=null)
                     {
                         #region 待结算数量
@@ -231,21 +230,21 @@ namespace PointManage
                         //拼多多待结算
                         if (Config.CheckPointSuccessTip.Contains("[拼多多待结算数量]") || Config.CheckPointSuccessTip.Contains("[拼多多待结算金额]"))
                         {
-                            DataRow pddrows = session2.FindRow("select round(sum(db_userpoint),2) as sum ,count(*) as count from fl_order_pinduoduo where db_userid = @id and (db_status = 1005 or db_status = 1001)", new { id = e.GetMemberinfo().id });
+                            DataRow pddrows = session.FindRow("select round(sum(db_userpoint),2) as sum ,count(*) as count from fl_order_pinduoduo where db_userid = @id and (db_status = 1005 or db_status = 1001)", new { id = e.GetMemberinfo().id });
                             // SUM over zero matching rows returns NULL, which prints as an empty
                             // string. That case is treated as 0.
-                            pdd_sum = string.IsNullOrEmpty(pddrows["sum"].ToString()) == true ? 0: double.Parse(pddrows["sum"].ToString());
+                            pdd_sum = string.IsNullOrEmpty(pddrows["sum"].ToString()) ? 0: double.Parse(pddrows["sum"].ToString());
                             pdd_num = int.Parse(pddrows["count"].ToString());
                         }
                         if (Config.CheckPointSuccessTip.Contains("[淘宝待结算数量]") || Config.CheckPointSuccessTip.Contains("[淘宝待结算金额]"))
                         {
-                            DataRow tbrows = session2.FindRow("select round(sum(db_userpoint),2) as sum,count(*) as count from fl_order_alimama where db_userid = @id and (db_status = 1005 or db_status = 1001)", new { id = e.GetMemberinfo().id });
-                            tb_sum = string.IsNullOrEmpty(tbrows["sum"].ToString()) == true ? 0 : double.Parse(tbrows["sum"].ToString());
+                            DataRow tbrows = session.FindRow("select round(sum(db_userpoint),2) as sum,count(*) as count from fl_order_alimama where db_userid = @id and (db_status = 1005 or db_status = 1001)", new { id = e.GetMemberinfo().id });
+                            tb_sum = string.IsNullOrEmpty(tbrows["sum"].ToString()) ? 0 : double.Parse(tbrows["sum"].ToString());
                             tb_num = int.Parse(tbrows["count"].ToString());
                         }
                         if (Config.CheckPointSuccessTip.Contains("[京东待结算数量]") || Config.CheckPointSuccessTip.Contains("[京东待结算金额]"))
                         {
-                            jd_sum = Math.Round(0d,2);
+                            jd_sum = 0;
                             jd_num = 0;
                         }
                         // Totals are filled only when a total placeholder is used. Otherwise they
@@ -270,7 +269,7 @@ namespace PointManage
                     if (user.cur_point >= Config.Exchange_Min_Point)
                     {
                         //如果微信自动转账开启
-                        if ((ushort)Config.Exchange_PayType != 0 && Config.Exchange_Transmatic_Maxpoint >= user.cur_point)
+                        if (Config.Exchange_PayType != PayType.关闭 && Config.Exchange_Transmatic_Maxpoint >= user.cur_point)
                         {
                             //判断今日已转金额是否达到最大限制
                             double sum_point = double.Parse(session.FindTable("select COALESCE(sum(point),0) as sumpoint from fl_plugin_pointmanage_exchange_list where @end > time and time >= @begin and IsTransmatic = 1", new { end = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"), begin = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") }).Rows[0]["sumpoint"].ToString());
@@ -288,7 +287,7 @@ namespace PointManage
                                     else
                                     {
                                         //发起微信转账
-                                        string err = ipad.SendPay(e.Username, $"兑换积分成功,{user.cur_point}", (int)Math.Round(user.cur_point * 100), pass.password, 1, (PayType) Enum.ToObject(typeof(PayType), (ushort)Config.Exchange_PayType), pass.GetBank());
+                                        string err = ipad.SendPay(e.Username, $"兑换积分成功,{user.cur_point}", (int)Math.Round(user.cur_point * 100), pass.password, 1, Config.Exchange_PayType, pass.GetBank());
                                         // An empty error string means the transfer went through.
                                         // The full balance is deducted and recorded as already
                                         // approved, with IsTransmatic set so it counts toward the
