@@ -127,7 +127,7 @@ namespace TBRebate
         public string OrderPaymentTip { get; set; }
 
         /// <summary>
-        /// Failure, refund and settlement notices list [子订单号], but the payment notice at 94 does
+        /// Failure, refund and settlement notices list [子订单号], but the payment notice does
         /// not. Keep each Description matched to its own default text.
         /// </summary>
         [Category("4）、订单通知")]

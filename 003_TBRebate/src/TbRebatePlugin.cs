@@ -37,9 +37,9 @@ namespace TBRebate
         /// </summary>
         public TbRebatePlugin()
         {
-            base.Logo = Resources.淘宝;
-            base.Name = Resources.PluginName;
-            base.Note = Resources.PluginNote;
+            Logo = Resources.淘宝;
+            Name = Resources.PluginName;
+            Note = Resources.PluginNote;
         }
         /// <summary>
         /// 启动接口
@@ -48,15 +48,15 @@ namespace TBRebate
         {
             try
             {
-                Session Session = ApiClient.GetSession();
+                Session session = ApiClient.GetSession();
                 //创建插件配置表
-                if (!Session.TableExist<TBRebate.Entitys.fl_plugin_tbrebate_tbtgw>())
+                if (!session.TableExist<fl_plugin_tbrebate_tbtgw>())
                 {
-                    Session.CreateTable<TBRebate.Entitys.fl_plugin_tbrebate_tbtgw>();
+                    session.CreateTable<fl_plugin_tbrebate_tbtgw>();
                 }
                 Config = this.ReadConfig<Config>();
-                base.SDK.ReciveIMEvent += new EventHandler<ReciveIMEvent>(SDK_ReciveIMEvent);
-                base.SDK.OrderNoticeEvent += new EventHandler<OrderNoticeEvent>(SDK_OrderNoticeEvent);
+                SDK.ReciveIMEvent += SDK_ReciveIMEvent;
+                SDK.OrderNoticeEvent += SDK_OrderNoticeEvent;
             }
             catch (Exception ex)
             {
@@ -91,8 +91,8 @@ namespace TBRebate
             try
             {
                 SessionExt.Clear();
-                base.SDK.ReciveIMEvent -= new EventHandler<ReciveIMEvent>(SDK_ReciveIMEvent);
-                base.SDK.OrderNoticeEvent -= new EventHandler<OrderNoticeEvent>(SDK_OrderNoticeEvent);
+                SDK.ReciveIMEvent -= SDK_ReciveIMEvent;
+                SDK.OrderNoticeEvent -= SDK_OrderNoticeEvent;
 
                 if (mainForm != null)
                 {
@@ -116,10 +116,10 @@ namespace TBRebate
             {
                 if (e.Member != null)
                 {
-                    Session Session = ApiClient.GetSession();
+                    Session session = ApiClient.GetSession();
                     fl_order_alimama model = e.Order as fl_order_alimama;
-                    fl_robot_info fl_robot_info = Session.FindRobotInfo(model.db_robotname, model.db_robottype, false);
-                    if (fl_robot_info != null)
+                    fl_robot_info robotInfo = session.FindRobotInfo(model.db_robotname, model.db_robottype, false);
+                    if (robotInfo != null)
                     {
                         string noticeWord = string.Empty;
                         string noticeCname = string.Empty;
@@ -128,40 +128,40 @@ namespace TBRebate
                         switch (e.OrderNoticeType)
                         {
                             case OrderNoticeType.当前会员:
-                                noticeWord = _GetOrderStateMess(model.db_status, model, e.Member, fl_robot_info, itemPoint);
+                                noticeWord = _GetOrderStateMess(model.db_status, model, e.Member, robotInfo, itemPoint);
                                 noticeCname = e.Member.username;
                                 break;
                             case OrderNoticeType.一级上级:
-                                var InviterOne = Session.FindMemberinfo(e.Member.inviter_id);
+                                var InviterOne = session.FindMemberinfo(e.Member.inviter_id);
                                 if (InviterOne != null)
                                 {
                                     noticeWord = string.IsNullOrWhiteSpace(Config.OrderSettlement_OneLevelTip) ?
-                                    string.Empty : _CommonReplace(Config.OrderSettlement_OneLevelTip, model, InviterOne, fl_robot_info, itemPoint).Replace("[下级昵称]", e.Member.username);
+                                    string.Empty : _CommonReplace(Config.OrderSettlement_OneLevelTip, model, InviterOne, robotInfo, itemPoint).Replace("[下级昵称]", e.Member.username);
                                     noticeCname = InviterOne.username;
                                 }
                                 break;
                             case OrderNoticeType.二级上级:
-                                var InviterOne2 = Session.FindMemberinfo(e.Member.inviter_id);//一级上级
+                                var InviterOne2 = session.FindMemberinfo(e.Member.inviter_id);//一级上级
                                 if (InviterOne2 != null)
                                 {
-                                    var InviterTwo = Session.FindMemberinfo(InviterOne2.inviter_id);//二级上级
+                                    var InviterTwo = session.FindMemberinfo(InviterOne2.inviter_id);//二级上级
                                     if (InviterTwo != null)
                                     {
                                         noticeWord = string.IsNullOrWhiteSpace(Config.OrderSettlement_TwoLevelTip) ?
-                                        string.Empty : _CommonReplace(Config.OrderSettlement_TwoLevelTip, model, InviterTwo, fl_robot_info, itemPoint).Replace("[下级昵称]", e.Member.username);
+                                        string.Empty : _CommonReplace(Config.OrderSettlement_TwoLevelTip, model, InviterTwo, robotInfo, itemPoint).Replace("[下级昵称]", e.Member.username);
                                         noticeCname = InviterTwo.username;
                                     }
                                 }
                                 break;
                             case OrderNoticeType.团长:
                                 noticeWord = string.IsNullOrWhiteSpace(Config.OrderSettlement_LeaderTip) ?
-                                    string.Empty : _CommonReplace(Config.OrderSettlement_LeaderTip, model, e.Member, fl_robot_info, itemPoint).Replace("[下级昵称]", e.Member.username);
+                                    string.Empty : _CommonReplace(Config.OrderSettlement_LeaderTip, model, e.Member, robotInfo, itemPoint).Replace("[下级昵称]", e.Member.username);
                                 noticeCname = e.Member.username;
                                 break;
                         }
                         //发送IM提示给会员
                         if (!string.IsNullOrEmpty(noticeCname) && !string.IsNullOrEmpty(noticeWord))
-                            ApiClient.SendMessage(fl_robot_info, noticeCname, noticeWord, model.msg_groupid);
+                            ApiClient.SendMessage(robotInfo, noticeCname, noticeWord, model.msg_groupid);
                     }
                 }
             }
@@ -184,13 +184,13 @@ namespace TBRebate
                 //精确订单查询(自动订单认领)
                 if (Regex.IsMatch(e.Message.Trim(), "^\\d{18}$"))
                 {
-                    int reTryMax = 0;
+                    int reTryCount = 0;
                     var outTradeNo = e.Message.Trim();
                     while (true)
                     {
                         fl_order_alimama model = session.Find<fl_order_alimama>("select * from fl_order_alimama where trade_parent_id = @trade_parent_id"
                         , new { trade_parent_id = outTradeNo })
-                        .FirstOrDefault() as fl_order_alimama;
+                        .FirstOrDefault();
                         if (model != null)
                         {
                             if (model.db_userid == 0)
@@ -224,13 +224,13 @@ namespace TBRebate
                             }
                             break;
                         }
-                        if (reTryMax >= 1)
+                        if (reTryCount >= 1)
                         {
                             e.SendMessage(Config.NotFoundOrderErrorTip.Replace("[订单号]", outTradeNo), true);
                             return;
                         }
-                        Api.Framework.CpsClient.UpdateOrder(CpsType.淘宝, DateTime.Now.AddMinutes(-30), DateTime.Now, outTradeNo);
-                        reTryMax++;
+                        CpsClient.UpdateOrder(CpsType.淘宝, DateTime.Now.AddMinutes(-30), DateTime.Now, outTradeNo);
+                        reTryCount++;
                     }
                 }//end if
 
@@ -243,9 +243,9 @@ namespace TBRebate
                     //当前会员
                     fl_member_info member = e.GetMemberinfo(false);
                     //获取推广位信息
-                    fl_cps_member fl_cps_member = Api.Framework.CpsClient.Members.FirstOrDefault(f => f.cpstype == CpsType.淘宝
+                    fl_cps_member cpsMember = CpsClient.Members.FirstOrDefault(f => f.cpstype == CpsType.淘宝
                     && f.username == (member.buy_point < Config.Point ? tbInfoTemp.pid_deputy_cps_name : tbInfoTemp.pid_chief_cps_name));
-                    if (fl_cps_member == null)
+                    if (cpsMember == null)
                     {
                         this.OnLog("阿里妈妈推广位异常,请检测后重试!");
                         return;
@@ -253,7 +253,7 @@ namespace TBRebate
                     string keywords = string.Empty;
                     bool isItemId = false;
                     //逐条解析用户发送的消息
-                    var api = Api.Framework.CpsClient.CreateAlimamaRequest(fl_cps_member);
+                    var api = CpsClient.CreateAlimamaRequest(cpsMember);
                     //单条匹配[精确搜索]
                     if (Config.SearchCustomSwitch == SwitchType.开启)
                     {
@@ -352,35 +352,35 @@ namespace TBRebate
                                     ,
                                     site_id = arr[3]
                                 });
-                                var dic_item2 = tbk_privilege_response["data"] as Dictionary<string, object>;
-                                double max_commission_rate = double.Parse(dic_item2["max_commission_rate"].ToString());
+                                var privilege_data = tbk_privilege_response["data"] as Dictionary<string, object>;
+                                double max_commission_rate = double.Parse(privilege_data["max_commission_rate"].ToString());
                                 string coupon_click_url = string.Empty;
                                 double discount = 0;
-                                if (dic_item2.ContainsKey("coupon_info"))
+                                if (privilege_data.ContainsKey("coupon_info"))
                                 {
                                     //计算优惠额度
-                                    Match match = Regex.Match(dic_item2["coupon_info"].ToString(), "满\\d+元减(\\d+)元");
+                                    Match match = Regex.Match(privilege_data["coupon_info"].ToString(), "满\\d+元减(\\d+)元");
                                     if (match.Success)
                                         discount = double.Parse(match.Groups[1].Value);
                                     //优惠券链接
-                                    coupon_click_url = dic_item2["coupon_click_url"].ToString();
+                                    coupon_click_url = privilege_data["coupon_click_url"].ToString();
                                 }
                                 else
                                 {
                                     discount = 0;
-                                    coupon_click_url = dic_item2["coupon_click_url"].ToString();
+                                    coupon_click_url = privilege_data["coupon_click_url"].ToString();
                                 }
                                 //转链成功,发送提示
-                                AlimamaApi.Coupon loginUrl = api.CheckCoupon(coupon_click_url);
-                                if (loginUrl == null)
+                                AlimamaApi.Coupon coupon = api.CheckCoupon(coupon_click_url);
+                                if (coupon == null)
                                 {
                                     e.SendMessage(Config.SearchNoCommissionTip.Replace("[关键词]", keywords), true);
                                 }
                                 else
                                 {
-                                    if (loginUrl.retStatus != 0)//优惠券已失效
+                                    if (coupon.retStatus != 0)//优惠券已失效
                                     {
-                                        coupon_click_url = loginUrl.clickUrl;
+                                        coupon_click_url = coupon.clickUrl;
                                         discount = 0;
                                     }
                                     #region 返利计算
@@ -450,7 +450,7 @@ namespace TBRebate
                             if (Regex.IsMatch(ex.Message, "sub_msg\":\"无结果"))
                                 e.SendMessage(Config.SearchNoCommissionTip.Replace("[关键词]", keywords), true);
                             else
-                                throw ex;
+                                throw;
                         }
                     }
                     #endregion
@@ -508,13 +508,13 @@ namespace TBRebate
         /// <summary>
         /// 获取订单状态相应的提示内容
         /// </summary>
-        /// <param name="order"></param>
+        /// <param name="status"></param>
         /// <param name="objs"></param>
         /// <returns></returns>
-        private string _GetOrderStateMess(SystemOrderStatus order, params object[] objs)
+        private string _GetOrderStateMess(SystemOrderStatus status, params object[] objs)
         {
             string message = string.Empty;
-            switch (order)
+            switch (status)
             {
                 case SystemOrderStatus.订单付款:
                     message = _CommonReplace(Config.OrderPaymentTip, objs);
