@@ -17,7 +17,7 @@ namespace Tests
     public class CirclePromotionTests : IDisposable
     {
         private readonly HostFixture host = new HostFixture();
-        private readonly Class1 plugin = new Class1();
+        private readonly TbCirclePromotionPlugin plugin = new TbCirclePromotionPlugin();
 
         public CirclePromotionTests()
         {
@@ -60,7 +60,7 @@ namespace Tests
             Start(new Config { SendTaskTimes = new[] { OtherHalfOfTheDay() }, Switch = SwitchType.关 }, withAccount: true);
             Assert.DoesNotContain("朋友圈", host.Output.ToString());
 
-            Class1.Config.SendTaskTimes = new[] { "00:00-23:59:59" };
+            TbCirclePromotionPlugin.Config.SendTaskTimes = new[] { "00:00-23:59:59" };
             new SendCircleFriendThread().Run(null, false);
             string output = host.Output.ToString();
             var post = Regex.Match(output, "robot 朋友圈 (\\d+):\n今日好物推荐,扫码领券购买!\n\\[图片=(.+?)\\]\\[图片=(.+?)\\]");
@@ -77,12 +77,12 @@ namespace Tests
             Waiting("2001");
             Start(new Config { Switch = SwitchType.关, Interval_Circle = 30, RecordSendTime = DateTime.Now.AddMinutes(-5) });
             new ArrayControl().SetValue(OtherHalfOfTheDay() + "\r\n00:00-23:59:59\r\n");
-            Assert.Equal(2, Class1.Config.SendTaskTimes.Length);
+            Assert.Equal(2, TbCirclePromotionPlugin.Config.SendTaskTimes.Length);
 
             new SendCircleFriendThread().Run(null, false);
             Assert.DoesNotContain("朋友圈", host.Output.ToString());
 
-            Class1.Config.RecordSendTime = DateTime.Now.AddMinutes(-31);
+            TbCirclePromotionPlugin.Config.RecordSendTime = DateTime.Now.AddMinutes(-31);
             new SendCircleFriendThread().Run(null, false);
             Assert.Contains("robot 朋友圈", host.Output.ToString());
         }
@@ -94,7 +94,7 @@ namespace Tests
             Start(new Config { SendTaskTimes = new[] { "00:00-23:59:59" }, GatherTouchNum = 1 }, withAccount: false);
             Assert.Equal(2, Goods().Length);
 
-            Class1.Config.GatherTouchNum = 2;
+            TbCirclePromotionPlugin.Config.GatherTouchNum = 2;
             new SendCircleFriendThread().Run(null, false);
             var goods = Goods();
             Assert.Equal(new[] { "2001", "2002", "2003" }, goods.Select(g => g.goods_id).ToArray());

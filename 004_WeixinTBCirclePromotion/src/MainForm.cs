@@ -25,7 +25,7 @@ namespace Weixin.TBCirclePromotion
         {
             try
             {
-                settingControl1.Bind(Class1.Config, 160);
+                settingControl1.Bind(TbCirclePromotionPlugin.Config, 160);
                 dataGridView1.DataSource = new BindingList<tbinfo_temp>(ApiClient.GetSession().Find<tbinfo_temp>("select r.id as ID, r.name, r.nick, t.pid_cps_name, t.pid, t.pid_name, t.onoff from fl_robot_info r left join fl_plugin_tbcirclepromotion_tbtgw t on t.robot_id = r.id order by r.id"));
             }
             catch (Exception ex)
@@ -36,7 +36,7 @@ namespace Weixin.TBCirclePromotion
 
         private void settingControl1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
-            Util.Save(Class1.Config, "");
+            Util.Save(TbCirclePromotionPlugin.Config, "");
         }
 
         private void buttonSave_Click(object sender, EventArgs e)

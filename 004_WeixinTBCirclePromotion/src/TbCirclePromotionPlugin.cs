@@ -8,7 +8,7 @@ namespace Weixin.TBCirclePromotion
     /// <summary>
     /// 淘宝朋友圈推广插件: posts gathered goods to Moments at the configured times.
     /// </summary>
-    public class Class1 : Plugin
+    public class TbCirclePromotionPlugin : Plugin
     {
         public static Config Config;
 
@@ -16,7 +16,7 @@ namespace Weixin.TBCirclePromotion
 
         private SendCircleFriendThread sendCircleFriendThread = null;
 
-        public Class1()
+        public TbCirclePromotionPlugin()
         {
             Name = "淘宝朋友圈推广";
             Note = "定时把采集的淘宝商品推广到朋友圈";

@@ -17,7 +17,7 @@ namespace Weixin.TBCirclePromotion.Control
         public override void SetValue(object value)
         {
             // Each line typed in the editor is one window. Empty lines are dropped.
-            Class1.Config.SendTaskTimes = value.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            TbCirclePromotionPlugin.Config.SendTaskTimes = value.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }

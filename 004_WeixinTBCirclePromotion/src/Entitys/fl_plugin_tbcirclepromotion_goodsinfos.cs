@@ -21,7 +21,7 @@ namespace Weixin.TBCirclePromotion.Entitys
         [Field]
         public string goods_name { get; set; }
         /// <summary>
-        /// 商品描述描述
+        /// 商品描述
         /// </summary>
         [Field]
         public string goods_desc { get; set; }
@@ -36,7 +36,7 @@ namespace Weixin.TBCirclePromotion.Entitys
         [Field]
         public int sold_quantity { get; set; }
         /// <summary>
-        /// 商品
+        /// 商品单价
         /// </summary>
         [Field]
         public double normal_price { get; set; }

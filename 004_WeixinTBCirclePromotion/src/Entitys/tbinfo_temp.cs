@@ -30,7 +30,7 @@ namespace Weixin.TBCirclePromotion.Entitys
         /// <summary>
         /// 阿里妈妈用户名
         /// </summary>
-        private string _pid_cps_name { get; set; }
+        private string _pid_cps_name;
         /// <summary>
         /// Null and empty input are stored as string.Empty, so the getter never returns null.
         /// </summary>
